@@ -144,9 +144,9 @@ public static class Host
         return typeof(Transform).IsAssignableFrom(type) ? gameObject.transform : gameObject.AddComponent(type);
     }
 
-    // The active object of that name.
+    // The active object of that name, else an inactive one (a closed canvas to open).
     public static GameObject Find(string name) =>
-        PlayerLoop.Live().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+        PlayerLoop.Live().Where(g => g.name == name).OrderBy(g => !g.activeInHierarchy).FirstOrDefault();
 
     // Carries out one typed command, then runs a frame; returns what the command prints.
     public static string Execute(string line)
@@ -155,10 +155,22 @@ public static class Host
         string output = string.Empty;
         if (words.Length == 0)
             return output;
-        PlayerLoop.Run(() => output = Command(words, line.TrimStart().Substring(words[0].Length)));
+        PlayerLoop.Run(() =>
+        {
+            try
+            {
+                output = Command(words, line.TrimStart().Substring(words[0].Length));
+            }
+            catch (ArgumentException e)
+            {
+                output = e.Message + "\n";
+            }
+        });
         if (words[0] == "wait")
-            for (int i = 1; i < Math.Round(float.Parse(words[1], CultureInfo.InvariantCulture) / Time.deltaTime); i++)
+            for (int i = 2; i < Math.Round(float.Parse(words[1], CultureInfo.InvariantCulture) / Time.deltaTime); i++)
                 PlayerLoop.Frame();
+        // A second frame lets a scene that the command loaded start.
+        PlayerLoop.Frame();
         PlayerLoop.Frame();
         return output;
     }
@@ -232,7 +244,7 @@ public static class Host
     static (GameObject, string) Target(string target)
     {
         string[] parts = target.Split('.', 2);
-        return (Find(parts[0]) ?? throw new ArgumentException("no active object " + parts[0]), parts[1]);
+        return (Find(parts[0]) ?? throw new ArgumentException("no object " + parts[0]), parts[1]);
     }
 
     static object Convert(string value, Type type) =>
