@@ -15,15 +15,15 @@ public static class Host
     // The objects made for GameObject fields, which `show` lists while they are active.
     static readonly List<GameObject> fieldObjects = new List<GameObject>();
 
-    // Begins a new run of the app, at the sign-in screen.
-    public static void Start()
+    // Begins a new run of the app, at the sign-in screen, on a device in that language.
+    public static void Start(SystemLanguage systemLanguage = SystemLanguage.English)
     {
         PlayerLoop.Reset();
         FirebaseDatabase.Reset();
         FirebaseAuth.Reset();
         fieldObjects.Clear();
         Application.version = "1.0";
-        Application.systemLanguage = SystemLanguage.English;
+        Application.systemLanguage = systemLanguage;
         Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         PlayerLoop.Run(() => FirebaseDatabase.DefaultInstance.RootReference
             .SetRawJsonValueAsync(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "database.json"))));
