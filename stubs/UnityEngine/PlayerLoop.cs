@@ -19,8 +19,8 @@ namespace UnityEngine
         // Begins a new run: every object, coroutine, setting and listener of the last one goes.
         public static void Reset()
         {
-            foreach (GameObject g in objects)
-                g.destroyed = true;
+            foreach (GameObject g in objects.ToList())
+                Remove(g);
             objects.Clear();
             destroyQueue.Clear();
             coroutines.Clear();
