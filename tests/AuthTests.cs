@@ -126,18 +126,7 @@ public class AuthTests
         Assert.False(Play.Open("create_Canvas"));
         Assert.True(Play.Open("signin_Canvas"));
 
-        var output = new StringWriter();
-        TextWriter console = Console.Out;
-        Console.SetOut(output);
-        try
-        {
-            Play.Do("call AuthGui.GoToStore");
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-        Assert.Contains("https://play.google.com/store/apps/details?id=com.example.game", output.ToString());
+        Assert.Contains("https://play.google.com/store/apps/details?id=com.example.game", Play.Printed(() => Play.Do("call AuthGui.GoToStore")));
         Assert.False(Application.hasQuit);
         Play.Do("call AuthGui.OnQuit");
         Assert.True(Application.hasQuit);

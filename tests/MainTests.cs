@@ -254,12 +254,7 @@ public class MainTests
     public void SignOutFacebookAndShop()
     {
         Play.SignedIn();
-        var output = new System.IO.StringWriter();
-        var console = System.Console.Out;
-        System.Console.SetOut(output);
-        try { Play.Do("call MainGui.GoToFacebook"); }
-        finally { System.Console.SetOut(console); }
-        Assert.Contains("https://www.facebook.com/examplestudio/", output.ToString());
+        Assert.Contains("https://www.facebook.com/examplestudio/", Play.Printed(() => Play.Do("call MainGui.GoToFacebook")));
         Play.Do("call MainGui.SignOut");
         Assert.Equal("Authentication", Play.Scene);
         Assert.True(Play.Open("signin_Canvas"));

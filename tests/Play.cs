@@ -10,6 +10,23 @@ public static class Play
     // Runs the commands in order and returns what they print.
     public static string Do(params string[] commands) => string.Concat(commands.Select(Host.Execute));
 
+    // What the game prints while the action runs.
+    public static string Printed(Action action)
+    {
+        var output = new StringWriter();
+        TextWriter console = Console.Out;
+        Console.SetOut(output);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return output.ToString();
+    }
+
     public static GameObject Object(string name) => Host.Find(name);
 
     public static string Text(string name) => Host.Find(name).GetComponent<Text>().text;

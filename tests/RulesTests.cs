@@ -108,18 +108,11 @@ public class RulesTests
     public void TestLogsAChatLineAsJson()
     {
         Host.Start();
-        var output = new StringWriter();
-        TextWriter console = Console.Out;
-        Console.SetOut(output);
-        try
+        string printed = Play.Printed(() =>
         {
             PlayerLoop.Run(() => new GameObject("Test").AddComponent<Test>());
             PlayerLoop.Frame();
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-        Assert.Matches("(?m)^{\"ft\":\\d+,\"n\":\"GM\",\"m\":\"버그수정중\"}$", output.ToString());
+        });
+        Assert.Matches("(?m)^{\"ft\":\\d+,\"n\":\"GM\",\"m\":\"버그수정중\"}$", printed);
     }
 }

@@ -87,7 +87,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public Rect rect { get; set; } = new Rect(Vector2.zero, Vector2.one);
-        public bool orthographic { get; set; } = true;
         public float orthographicSize { get; set; } = 5;
 
         public static Camera main => GameObject.FindWithTag("MainCamera")?.GetComponent<Camera>();
