@@ -1,28 +1,10 @@
-// Stand-in for the Google Mobile Ads interstitial: no ad is drawn; it only records whether it was
-// loaded, shown and destroyed.
+// Stand-in for the Google Mobile Ads interstitial (see Ad).
 namespace GoogleMobileAds.Api
 {
-    public class InterstitialAd
+    public class InterstitialAd : Ad
     {
         public InterstitialAd(string adUnitId)
         {
-        }
-
-        public bool Loaded { get; private set; }
-
-        public bool Shown { get; private set; }
-
-        public bool Destroyed { get; private set; }
-
-        public void LoadAd(AdRequest request)
-        {
-            if (!Destroyed)
-                Loaded = true;
-        }
-
-        public bool IsLoaded()
-        {
-            return Loaded;
         }
 
         // Shows nothing unless an ad is loaded.
@@ -30,13 +12,6 @@ namespace GoogleMobileAds.Api
         {
             if (Loaded)
                 Shown = true;
-        }
-
-        public void Destroy()
-        {
-            Destroyed = true;
-            Loaded = false;
-            Shown = false;
         }
     }
 }
