@@ -56,7 +56,7 @@ namespace Firebase.Database
                     sb.Append("null");
                     break;
                 case string s:
-                    WriteString(sb, s);
+                    sb.Append(UnityEngine.JsonUtility.Quote(s));
                     break;
                 case bool b:
                     sb.Append(b ? "true" : "false");
@@ -75,7 +75,7 @@ namespace Firebase.Database
                         if (!first)
                             sb.Append(',');
                         first = false;
-                        WriteString(sb, e.Key);
+                        sb.Append(UnityEngine.JsonUtility.Quote(e.Key));
                         sb.Append(':');
                         WriteJson(sb, e.Value);
                     }
@@ -92,32 +92,6 @@ namespace Firebase.Database
                     sb.Append(']');
                     break;
             }
-        }
-
-        // Escapes quotes, backslashes and control characters; other text (Korean etc.) is written as it is.
-        static void WriteString(StringBuilder sb, string s)
-        {
-            sb.Append('"');
-            foreach (char c in s)
-            {
-                switch (c)
-                {
-                    case '"': sb.Append("\\\""); break;
-                    case '\\': sb.Append("\\\\"); break;
-                    case '\n': sb.Append("\\n"); break;
-                    case '\r': sb.Append("\\r"); break;
-                    case '\t': sb.Append("\\t"); break;
-                    case '\b': sb.Append("\\b"); break;
-                    case '\f': sb.Append("\\f"); break;
-                    default:
-                        if (c < ' ')
-                            sb.Append("\\u").Append(((int)c).ToString("x4"));
-                        else
-                            sb.Append(c);
-                        break;
-                }
-            }
-            sb.Append('"');
         }
     }
 

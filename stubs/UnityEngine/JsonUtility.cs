@@ -15,6 +15,11 @@ namespace UnityEngine
             type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
                 .Where(f => (f.IsPublic || f.IsDefined(typeof(SerializeField))));
 
+        static readonly JsonSerializerOptions relaxed = new JsonSerializerOptions { Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
+
+        // A JSON string, with text such as Korean written as it is.
+        internal static string Quote(string text) => JsonSerializer.Serialize(text, relaxed);
+
         public static string ToJson(object obj)
         {
             var json = new StringBuilder();
@@ -30,7 +35,7 @@ namespace UnityEngine
                     json.Append("\"\"");
                     break;
                 case string text:
-                    json.Append(JsonSerializer.Serialize(text, new JsonSerializerOptions { Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping }));
+                    json.Append(Quote(text));
                     break;
                 case bool flag:
                     json.Append(flag ? "true" : "false");
