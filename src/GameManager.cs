@@ -483,6 +483,7 @@ public class GameManager : MonoBehaviour {
 
 	public void JoinCustomMatch(string key){
 		roomKey = key;
+		isHost = false;
 		playings.Child (roomKey).Child ("visitor").SetRawJsonValueAsync (JsonUtility.ToJson (me));
 	}
 

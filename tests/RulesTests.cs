@@ -48,6 +48,12 @@ public class RulesTests
     public void AVisitorJoinsARoomGoesToTheBattleScenesAndLeavesOnlyItsSide()
     {
         Play.SignedIn("Bob");
+        Play.Do("call GameManager.MakeCustomMatch");
+        string hosted = "playings/" + Assert.Single((Dictionary<string, object>)Play.Value("playings")).Key;
+        Play.Write(hosted + "/visitor", JsonUtility.ToJson(new User("Cy")));
+        Assert.True(Game.IsHost);
+        PlayerLoop.Run(() => Game.GameEnd((s, e) => { }, (s, e) => { }));
+        PlayerLoop.Run(() => Game.DestroyRoom(task => { }));
         Play.Write("playings/r1/host", JsonUtility.ToJson(new User("Ann")));
         Play.Do("call GameManager.JoinCustomMatch r1", "call GameManager.GoToMultiPlay");
         Assert.Equal(("Ann", "Bob"), (Play.Value("playings/r1/host/UserName"), Play.Value("playings/r1/visitor/UserName")));
