@@ -10,7 +10,7 @@ public class AdManager : MonoBehaviour
     BannerView bannerView;
     InterstitialAd interstitial;
 
-    int sh = Screen.height;
+    int sh { get { return Screen.height; } }
 
     private string bannerId = "ca-app-pub-0000000000000000/0000000000";
     private string interstitialId = "ca-app-pub-0000000000000000/1111111111";

@@ -45,7 +45,7 @@ public class AdminController : MonoBehaviour
         img_buffering.SetActive(true);
         GameManager.Instance.CheckMaintenance((Task<DataSnapshot> task) =>
         {
-            if(task.IsCompleted)
+            if(task.IsCompleted && !task.IsFaulted && !task.IsCanceled)
             {
                 maintenance.isOn = Convert.ToBoolean(((Dictionary<string,object>)task.Result.Value)["Value"]);
                 maintenanceMessage.text = (string)((Dictionary<string, object>)task.Result.Value)["Message"];
@@ -58,6 +58,8 @@ public class AdminController : MonoBehaviour
                     }
                 });
             }
+            else
+                img_buffering.SetActive(false);
         });
     }
 
@@ -100,8 +102,8 @@ public class AdminController : MonoBehaviour
 
     public void SendPost()
     {
-        img_buffering.SetActive(true);
         PostBox postBox = new PostBox("GM운영자",postMessage.text,Convert.ToInt32(postSkin.text), Convert.ToInt32(postGold.text),false);
+        img_buffering.SetActive(true);
         GameManager.Instance.SendMailToUser(postUserName.text, postBox, (Task task) =>
         {
             if (task.IsCompleted)
@@ -120,7 +122,7 @@ public class AdminController : MonoBehaviour
         img_buffering.SetActive(true);
         GameManager.Instance.FindUser(setUserName.text, (Task<DataSnapshot> task) =>
         {
-            if(task.IsCompleted && task.Result.GetRawJsonValue() != null)
+            if(task.IsCompleted && !task.IsFaulted && !task.IsCanceled && task.Result.GetRawJsonValue() != null)
             {
                 Debug.Log(task.Result.GetRawJsonValue());
                 string Id = task.Result.GetRawJsonValue().Split(':')[0];
@@ -131,6 +133,8 @@ public class AdminController : MonoBehaviour
                 userInfoText.text = JsonUtility.ToJson(user);
                 img_buffering.SetActive(false);
             }
+            else
+                img_buffering.SetActive(false);
         });
     }
 
@@ -139,7 +143,7 @@ public class AdminController : MonoBehaviour
         img_buffering.SetActive(true);
         GameManager.Instance.FindUser(setUserName.text, (Task<DataSnapshot> task) =>
         {
-            if (task.IsCompleted && task.Result.GetRawJsonValue() != null)
+            if (task.IsCompleted && !task.IsFaulted && !task.IsCanceled && task.Result.GetRawJsonValue() != null)
             {
                 Debug.Log(task.Result.GetRawJsonValue());
                 string Id = task.Result.GetRawJsonValue().Split(':')[0];
@@ -157,6 +161,8 @@ public class AdminController : MonoBehaviour
                     }
                 });
             }
+            else
+                img_buffering.SetActive(false);
         });
     }
 }

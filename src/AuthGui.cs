@@ -6,6 +6,7 @@ using UnityEngine.SceneManagement;
 using Firebase;
 using Firebase.Auth;
 using Firebase.Database;
+using Firebase.Extensions;
 
 using UnityEngine.Networking;
 
@@ -185,6 +186,7 @@ public class AuthGui : MonoBehaviour
                     ObscuredPrefs.SetString("Remember_ID", email_Input.text);
                     ObscuredPrefs.SetString("Remember_Password", password_Input.text);
                 }
+                else ObscuredPrefs.SetString("Remember_Password", string.Empty);
 
                 GameManager.Instance.InitializeMyUser();
             }
@@ -257,7 +259,7 @@ public class AuthGui : MonoBehaviour
                     img_buffering.SetActive(true);
                     GameManager.Instance.CheckNicknameExist(nickname_Input.text, task =>
                     {
-                        if (task.IsCompleted)
+                        if (task.IsCompleted && !task.IsFaulted && !task.IsCanceled)
                         { 
                             if (task.Result.GetRawJsonValue() == null) CreateAccount();
                             else
@@ -267,6 +269,7 @@ public class AuthGui : MonoBehaviour
                                 img_buffering.SetActive(false);
                             }
                         }
+                        else img_buffering.SetActive(false);
                     });
                 }
             }
@@ -282,7 +285,7 @@ public class AuthGui : MonoBehaviour
                 UserProfile profile = new UserProfile();
                 profile.DisplayName = nickname_Input.text;
 
-                task.Result.UpdateUserProfileAsync(profile).ContinueWith(task2 =>
+                task.Result.UpdateUserProfileAsync(profile).ContinueWithOnMainThread(task2 =>
                 {
                     if (task2.IsCompleted && !task2.IsFaulted && !task2.IsCanceled)
                     {

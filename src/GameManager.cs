@@ -8,6 +8,7 @@ using UnityEngine.UI;
 using Firebase;
 using Firebase.Auth;
 using Firebase.Database;
+using Firebase.Extensions;
 using Firebase.Unity.Editor;
 using CodeStage.AntiCheat.ObscuredTypes;
 
@@ -55,6 +56,7 @@ public class GameManager : MonoBehaviour {
 
 		if (this != Instance) {
 			Destroy (gameObject);
+			return;
 		}
 
 		FirebaseEditorExtensions.SetEditorDatabaseUrl (FirebaseApp.DefaultInstance, "https://game-database.example/");
@@ -130,7 +132,7 @@ public class GameManager : MonoBehaviour {
 	void MaintenanceChanged(object sender, ChildChangedEventArgs e){
 		Debug.Log (e.Snapshot.Value);
 		Debug.Log ("Quit");
-		if (Convert.ToBoolean (e.Snapshot.Value)) {
+		if (e.Snapshot.Key == "Value" && Convert.ToBoolean (e.Snapshot.Value)) {
 			QuitForMaintenance ();
 		}
 	}
@@ -147,12 +149,12 @@ public class GameManager : MonoBehaviour {
 
     public void CheckAppVersion(Action<Task<DataSnapshot>> action)
     {
-        reference.Child("Version").Child("Value").GetValueAsync().ContinueWith(action);
+        reference.Child("Version").Child("Value").GetValueAsync().ContinueWithOnMainThread(action);
     }
 
     public void CheckMaintenance(Action<Task<DataSnapshot>> action)
     {
-        reference.Child("Maintenance").GetValueAsync().ContinueWith(action);
+        reference.Child("Maintenance").GetValueAsync().ContinueWithOnMainThread(action);
     }
 
     private void AuthStateChanged(object sender, EventArgs eventArgs)
@@ -165,15 +167,15 @@ public class GameManager : MonoBehaviour {
 
 	public void CheckNicknameExist(string userName , Action<Task<DataSnapshot>> action){
 		reference.Child ("users").OrderByChild ("CompareName").EqualTo(userName.Replace(" ",string.Empty).ToLower())
-			.GetValueAsync ().ContinueWith (action);
+			.GetValueAsync ().ContinueWithOnMainThread (action);
 	}
 		
 	public void SignupWithEmail(string userEamil, string userPassword, Action<Task<FirebaseUser>> action) {
-		auth.CreateUserWithEmailAndPasswordAsync(userEamil,userPassword).ContinueWith (action);
+		auth.CreateUserWithEmailAndPasswordAsync(userEamil,userPassword).ContinueWithOnMainThread (action);
 	}
 
 	public void SigninWithEmail(string userEamil, string userPassword, Action<Task<FirebaseUser>> action) {
-		auth.SignInWithEmailAndPasswordAsync (userEamil, userPassword).ContinueWith (action);
+		auth.SignInWithEmailAndPasswordAsync (userEamil, userPassword).ContinueWithOnMainThread (action);
 	}
 
 	public void InitializeMyUser(){
@@ -198,14 +200,14 @@ public class GameManager : MonoBehaviour {
 
 	public void FindUser(string userName, Action<Task<DataSnapshot>> action) {
 		reference.Child ("users").OrderByChild ("UserName").EqualTo(userName)
-			.GetValueAsync ().ContinueWith (action);
+			.GetValueAsync ().ContinueWithOnMainThread (action);
 	}
 
 	public void RegisterUser(string userId , string userName, Action<Task> action) {
 		User user = new User(userName);
 		string json = JsonUtility.ToJson (user);
 		reference.Child ("users").Child (userId)
-			.SetRawJsonValueAsync (json).ContinueWith (action);
+			.SetRawJsonValueAsync (json).ContinueWithOnMainThread (action);
 	}
 
 	public void UpdateUser(User user, Action<Task> action) {
@@ -215,7 +217,7 @@ public class GameManager : MonoBehaviour {
 	public void UpdateUser(string userId, User user, Action<Task> action) {
 		string json = JsonUtility.ToJson (user);
 		reference.Child ("users").Child (userId)
-			.SetRawJsonValueAsync (json).ContinueWith (action);
+			.SetRawJsonValueAsync (json).ContinueWithOnMainThread (action);
 	}
 
 	public void UpdateChild<Type>(string property, Type value ,Action<Task> action) {
@@ -224,7 +226,7 @@ public class GameManager : MonoBehaviour {
 
 	public void UpdateChild<Type>(string userId, string property, Type value ,Action<Task> action) {
 		reference.Child ("users").Child (userId).Child (property)
-			.SetValueAsync (value).ContinueWith (action);
+			.SetValueAsync (value).ContinueWithOnMainThread (action);
 	}
 
 	public void GetUser(Action<Task<DataSnapshot>> action) {
@@ -232,19 +234,19 @@ public class GameManager : MonoBehaviour {
 	}
 
 	public void GetUser(string userId , Action<Task<DataSnapshot>> action) {
-		reference.Child ("users").Child (userId).GetValueAsync ().ContinueWith (action);
+		reference.Child ("users").Child (userId).GetValueAsync ().ContinueWithOnMainThread (action);
 	}
 
 	public void GetTop100(Action<Task<DataSnapshot>> action) {
-		reference.Child ("Leader").OrderByValue ().LimitToLast(100).GetValueAsync ().ContinueWith (action);
+		reference.Child ("Leader").OrderByValue ().LimitToLast(100).GetValueAsync ().ContinueWithOnMainThread (action);
 	}
 
 	public void GetMyRank(Action<Task<DataSnapshot>> action) {
-		reference.Child ("Leader").OrderByValue ().StartAt(me.LP).GetValueAsync ().ContinueWith (action);
+		reference.Child ("Leader").OrderByValue ().StartAt(me.LP).GetValueAsync ().ContinueWithOnMainThread (action);
 	}
 
 	public void GetWholeUsers(Action<Task<DataSnapshot>> action) {
-		reference.Child ("Leader").GetValueAsync ().ContinueWith (action);
+		reference.Child ("Leader").GetValueAsync ().ContinueWithOnMainThread (action);
 	}
 
 	public void ReportScore() {
@@ -293,8 +295,8 @@ public class GameManager : MonoBehaviour {
 	}
 
 	public void ChangeUserName(string newName, Action<Task> action) {
-		reference.Child ("Leader").Child (me.UserName).RemoveValueAsync ().ContinueWith(task => {
-			if(task.IsCompleted) {
+		reference.Child ("Leader").Child (me.UserName).RemoveValueAsync ().ContinueWithOnMainThread(task => {
+			if(task.IsCompleted && !task.IsFaulted && !task.IsCanceled) {
 				me.UserName = newName;
 				me.CompareName = newName.Replace (" ", string.Empty).ToLower ();
 				me.Gold -= 10000;
@@ -302,10 +304,12 @@ public class GameManager : MonoBehaviour {
 					if(task2.IsCompleted && !task2.IsFaulted && !task2.IsCanceled) {
 						UserProfile up = new UserProfile();
 						up.DisplayName = newName;
-						auth.CurrentUser.UpdateUserProfileAsync(up).ContinueWith(action);
+						auth.CurrentUser.UpdateUserProfileAsync(up).ContinueWithOnMainThread(action);
 					}
+					else action(task2);
 				});
 			}
+			else action(task);
 		});
 	}
 
@@ -320,19 +324,19 @@ public class GameManager : MonoBehaviour {
 	}
 
 	public void LoadPostBox(Action<Task<DataSnapshot>> action) {
-		reference.Child ("PostBox").Child (me.UserName).GetValueAsync ().ContinueWith (action);
+		reference.Child ("PostBox").Child (me.UserName).GetValueAsync ().ContinueWithOnMainThread (action);
 	}
 
 	public void RecievedMail(string mailKey, Action<Task> action) {
-		reference.Child ("PostBox").Child (me.UserName).Child (mailKey).Child ("r").SetValueAsync (true).ContinueWith (action);	
+		reference.Child ("PostBox").Child (me.UserName).Child (mailKey).Child ("r").SetValueAsync (true).ContinueWithOnMainThread (action);	
 	}
 
 	public void DeleteMail(string mailKey, Action<Task> action) {
-		reference.Child ("PostBox").Child (me.UserName).Child (mailKey).RemoveValueAsync ().ContinueWith (action);	
+		reference.Child ("PostBox").Child (me.UserName).Child (mailKey).RemoveValueAsync ().ContinueWithOnMainThread (action);	
 	}
 
 	public void SendEmailForPassword(string email, Action<Task> action) {
-		auth.SendPasswordResetEmailAsync(email).ContinueWith(action);
+		auth.SendPasswordResetEmailAsync(email).ContinueWithOnMainThread(action);
 	}
 
 	public void SignOut() {
@@ -341,8 +345,8 @@ public class GameManager : MonoBehaviour {
 
 	public void SearchRemainData (){
 		playings.OrderByChild ("host/CompareName").EqualTo(me.CompareName)
-			.GetValueAsync ().ContinueWith (task => {
-				if (task.IsCompleted && task.Result.Value != null) {
+			.GetValueAsync ().ContinueWithOnMainThread (task => {
+				if (task.IsCompleted && !task.IsFaulted && !task.IsCanceled && task.Result.Value != null) {
 					string hostKey = (task.Result.GetRawJsonValue ().Split (':')) [0];
 					playings.Child (hostKey.Substring (2, hostKey.Length - 3))
 						.Child ("host").RemoveValueAsync ();
@@ -354,8 +358,8 @@ public class GameManager : MonoBehaviour {
 			});
 		
 		playings.OrderByChild ("visitor/CompareName").EqualTo(me.CompareName)
-			.GetValueAsync ().ContinueWith (task => {
-				if (task.IsCompleted && task.Result.Value != null) {
+			.GetValueAsync ().ContinueWithOnMainThread (task => {
+				if (task.IsCompleted && !task.IsFaulted && !task.IsCanceled && task.Result.Value != null) {
 					string hostKey = (task.Result.GetRawJsonValue ().Split (':')) [0];
 					playings.Child (hostKey.Substring (2, hostKey.Length - 3))
 						.Child ("visitor").RemoveValueAsync ();
@@ -370,16 +374,16 @@ public class GameManager : MonoBehaviour {
 	public void FindMatch(int range, Action<Task<DataSnapshot>> action) {
 		if (me.LP >= 2500) {
 			waitings.OrderByChild ("host/LP").StartAt (2500 - range).LimitToFirst(1)
-				.GetValueAsync ().ContinueWith (action);
+				.GetValueAsync ().ContinueWithOnMainThread (action);
 		} else {
 			waitings.OrderByChild ("host/LP").StartAt (me.LP - range).EndAt(me.LP + range).LimitToFirst(1)
-				.GetValueAsync ().ContinueWith (action);
+				.GetValueAsync ().ContinueWithOnMainThread (action);
 		}
 	}
 
 	public void WaitVisitor(EventHandler<ChildChangedEventArgs> VisitorExist, Action<Task> action) {
 		roomKey = waitings.Push ().Key;
-		waitings.Child (roomKey).Child("host").SetRawJsonValueAsync (JsonUtility.ToJson (me)).ContinueWith (action);
+		waitings.Child (roomKey).Child("host").SetRawJsonValueAsync (JsonUtility.ToJson (me)).ContinueWithOnMainThread (action);
 
 		playings.Child (roomKey).ChildAdded += GetVisitor;
 		waitings.Child (roomKey).ChildRemoved += VisitorExist;
@@ -389,18 +393,18 @@ public class GameManager : MonoBehaviour {
 		playings.Child (roomKey).ChildAdded -= GetVisitor;
 		waitings.Child (roomKey).ChildRemoved -= VisitorExist;
 
-		waitings.Child (roomKey).RemoveValueAsync ().ContinueWith (action);
+		waitings.Child (roomKey).RemoveValueAsync ().ContinueWithOnMainThread (action);
 	}
 		
 
 	public void MakeRoom(string roomKey, System.Object hostInfo, Action<Task> action) {
 		this.roomKey = roomKey;
-		waitings.Child (roomKey).RemoveValueAsync ().ContinueWith (task => {
+		waitings.Child (roomKey).RemoveValueAsync ().ContinueWithOnMainThread (task => {
 			if (task.IsCompleted) {
-				playings.Child(roomKey).Child("host").SetValueAsync (hostInfo).ContinueWith(task2 => {
+				playings.Child(roomKey).Child("host").SetValueAsync (hostInfo).ContinueWithOnMainThread(task2 => {
 					isHost = false;
 					playings.Child (roomKey).Child ("visitor").SetRawJsonValueAsync (JsonUtility.ToJson (me))
-						.ContinueWith(action);
+						.ContinueWithOnMainThread(action);
 				});
 			}
 		});
@@ -414,19 +418,19 @@ public class GameManager : MonoBehaviour {
 
 	public void MatchComplete () {
 		if (isHost) {
-			playings.Child (roomKey).Child ("visitor").GetValueAsync ().ContinueWith (task => {
+			playings.Child (roomKey).Child ("visitor").GetValueAsync ().ContinueWithOnMainThread (task => {
 				if(task.IsCompleted && !task.IsCanceled && !task.IsFaulted){
 					opponent = JsonUtility.FromJson<User> (task.Result.GetRawJsonValue());
 					GoToMultiPlay();
 				}
 			});
 		} else {
-			playings.Child (roomKey).Child ("visitor").GetValueAsync ().ContinueWith (task => {
+			playings.Child (roomKey).Child ("visitor").GetValueAsync ().ContinueWithOnMainThread (task => {
 				if(task.IsCompleted && !task.IsCanceled && !task.IsFaulted){
 					if (JsonUtility.FromJson<User> (task.Result.GetRawJsonValue()).UserName != me.UserName) {
 						GameObject.FindWithTag("GameController").SendMessage ("OnMultiPlay");
 					} else {
-						playings.Child (roomKey).Child ("host").GetValueAsync ().ContinueWith (task2 => {
+						playings.Child (roomKey).Child ("host").GetValueAsync ().ContinueWithOnMainThread (task2 => {
 							if(task2.IsCompleted && !task2.IsCanceled && !task2.IsFaulted){
 								opponent = JsonUtility.FromJson<User> (task2.Result.GetRawJsonValue());
 								GoToMultiPlay();
@@ -461,7 +465,7 @@ public class GameManager : MonoBehaviour {
 	}
 
 	public void DestroyRoom(Action<Task> action){
-		playings.Child (roomKey).RemoveValueAsync ().ContinueWith (action);
+		playings.Child (roomKey).RemoveValueAsync ().ContinueWithOnMainThread (action);
 	}
 
 	public void GameEnd(EventHandler<ChildChangedEventArgs> MessageCallback, EventHandler<ChildChangedEventArgs> TurnEndCallback){
@@ -472,11 +476,12 @@ public class GameManager : MonoBehaviour {
 		
 	public void MakeCustomMatch(){
 		roomKey = playings.Push ().Key;
-		playings.Child (roomKey).Child ("host").SetRawJsonValueAsync (JsonUtility.ToJson (me)).ContinueWith (task => {
+		playings.Child (roomKey).Child ("host").SetRawJsonValueAsync (JsonUtility.ToJson (me)).ContinueWithOnMainThread (task => {
 			if(task.IsCompleted) playings.Child (roomKey).ChildAdded += GetCustomVisitor;
 		});
 	}
 	void GetCustomVisitor(object sender, ChildChangedEventArgs e){
+		if (e.Snapshot.Key == "host") return;
 		playings.Child(roomKey).ChildAdded -= GetCustomVisitor;
 		isHost = true;
 	}
@@ -531,7 +536,7 @@ public class GameManager : MonoBehaviour {
 	}
 	public void SendMailToUser(string userName, PostBox mail , Action<Task> action) {
 		reference.Child ("PostBox").Child (userName).Push ().SetRawJsonValueAsync (JsonUtility.ToJson (mail))
-			.ContinueWith (action);
+			.ContinueWithOnMainThread (action);
 	}
 }
 

@@ -268,8 +268,12 @@ public class MainGui : MonoBehaviour
                                     uProfile_Canvas.SetActive(true);
                                     img_buffering.SetActive(false);
                                 }
+                                else
+                                    img_buffering.SetActive(false);
                             });
                         }
+                        else
+                            img_buffering.SetActive(false);
                     });
                 }
             }
@@ -397,8 +401,9 @@ public class MainGui : MonoBehaviour
                             GameManager.Instance.RecievedMail(key, (task2) =>
                             {
                                 //read 처리 성공.
-                                if (task2.IsCompleted)
+                                if (task2.IsCompleted && !task2.IsFaulted && !task2.IsCanceled)
                                 {
+                                    mailInfo.r = true;
                                     //gold 보상.
                                     GameManager.Instance.GetGold(mailInfo.g, (task3) =>
                                     {
@@ -514,7 +519,7 @@ public class MainGui : MonoBehaviour
         GameManager.Instance.FindMatch(100 * matchTry, task =>
         {
             //Match가 됨..
-            if (task.IsCompleted)
+            if (task.IsCompleted && !task.IsFaulted && !task.IsCanceled)
             {
                 if (task.Result.GetRawJsonValue() != null)
                 {
@@ -534,7 +539,13 @@ public class MainGui : MonoBehaviour
                         GameManager.Instance.MakeRoom(
                             pair.Key,
                             ((Dictionary<string, System.Object>)pair.Value)["host"],
-                            (taskInner) => OnMatchComplete()
+                            (taskInner) =>
+                            {
+                                if (taskInner.IsCompleted && !taskInner.IsFaulted && !taskInner.IsCanceled)
+                                    OnMatchComplete();
+                                else
+                                    WaitingFindMatch(false);
+                            }
                         );
                     }
                 }
@@ -548,6 +559,8 @@ public class MainGui : MonoBehaviour
                     });
                 }
             }
+            else
+                WaitingFindMatch(false);
         });
     }
 

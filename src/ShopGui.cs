@@ -410,7 +410,7 @@ public class ShopGui : MonoBehaviour
         img_buffering.SetActive(true);
         GameManager.Instance.CheckNicknameExist(uNewUserName.text, task =>
         {
-            if (task.IsCompleted)
+            if (task.IsCompleted && !task.IsFaulted && !task.IsCanceled)
             {
                 // A non-null raw JSON value means a record already exists under that nickname.
                 if (task.Result.GetRawJsonValue() != null) //name conflict
@@ -427,7 +427,7 @@ public class ShopGui : MonoBehaviour
                     {
                         if (task2.IsCompleted && !task2.IsFaulted && !task2.IsCanceled)
                         {
-                            uGold.text = GameManager.Instance.Me.Gold.ToString();
+                            uGold.text = GameManager.Instance.Me.Gold.ToString() + " B";
                             uChangeNameCanvas.SetActive(false);
                             GameManager.Instance.ReportScore();
                             img_buffering.SetActive(false);
@@ -439,6 +439,8 @@ public class ShopGui : MonoBehaviour
                     });
                 }
             }
+            else
+                img_buffering.SetActive(false);
         });
     }
 
@@ -455,7 +457,7 @@ public class ShopGui : MonoBehaviour
         {
             if (task.IsCompleted && !task.IsFaulted && !task.IsCanceled)
             {
-                uGold.text = GameManager.Instance.Me.Gold.ToString();
+                uGold.text = GameManager.Instance.Me.Gold.ToString() + " B";
                 AdManager.Instance.RemoveBanner();
                 img_buffering.SetActive(false);
             }
@@ -483,15 +485,18 @@ public class ShopGui : MonoBehaviour
     public void GetReward()
     {
         img_buffering.SetActive(true);
-        // Credits the amount rolled in GoToWatchVideo and closes the result canvas once the task
-        // completes.
+        // Credits the amount rolled in GoToWatchVideo and closes the result canvas once the write
+        // succeeds; a failed write leaves the canvas open.
         GameManager.Instance.GetGold(rewardGold, (task) =>
         {
-            if (task.IsCompleted)
+            if (task.IsCompleted && !task.IsFaulted && !task.IsCanceled)
             {
+                uGold.text = GameManager.Instance.Me.Gold.ToString() + " B";
                 uAdsResultCanvas.SetActive(false);
                 img_buffering.SetActive(false);
             }
+            else
+                img_buffering.SetActive(false);
         });
     }
 

@@ -187,10 +187,11 @@ public class TeemoController : MonoBehaviour
         }
 
         // 사라지는게
+        float startAlpha = rend.color.a;
         for (int i = 0; i < 25; i++)
         {
             tTransform.localScale -= Vector3.one / 25;
-            rend.color = new Color(1, 1, 1, rend.color.a * (24 - i) * 0.04f);
+            rend.color = new Color(1, 1, 1, startAlpha * (24 - i) * 0.04f);
             yield return new WaitForFixedUpdate();
         }
 

@@ -12,6 +12,7 @@ namespace UnityEngine
         internal static readonly List<Object> destroyQueue = new List<Object>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly MainThreadScheduler scheduler = new MainThreadScheduler();
+        internal static TaskScheduler MainThread => scheduler;
         internal static bool loading;
 
         public static IEnumerable<GameObject> Live() => objects.Where(g => !g.destroyed).ToList();
