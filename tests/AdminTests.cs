@@ -71,6 +71,7 @@ public class AdminTests
     {
         Play.SignedIn();
         PlayerLoop.Run(() => GameManager.Instance.SetMaintenance(false, ""));
+        PlayerLoop.Run(() => GameManager.Instance.SetMaintenance(false, "Back at noon"));
         Assert.False(Application.hasQuit);
         PlayerLoop.Run(() => GameManager.Instance.SetMaintenance(true, "Soon"));
         Assert.True(Application.hasQuit);
@@ -101,6 +102,8 @@ public class AdminTests
         Play.Do("set setProperty.text Gold", "set setValue.text 5000", "call AdminController.SetUser", "call AdminController.FindUser");
         var expected = new User("Bob") { Gold = 5000 };
         Assert.Equal(JsonUtility.ToJson(expected), Play.Text("userInfoText"));
+        Assert.False(Play.Open("img_buffering"));
+        Play.Do("set setUserName.text Nobody", "call AdminController.FindUser");
         Assert.False(Play.Open("img_buffering"));
 
         Play.Do("call AdminController.SignOut");

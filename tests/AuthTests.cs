@@ -58,6 +58,8 @@ public class AuthTests
         Assert.True(Play.Object("rememberMe_toggle").GetComponent<Toggle>().isOn);
         Play.Do("call AuthGui.OnLogin");
         Assert.Equal("Main", Play.Scene);
+        Play.Do("call MainGui.SignOut", "set rememberMe_toggle.isOn false", "call AuthGui.OnRememberMe", "call AuthGui.OnLogin", "call MainGui.SignOut");
+        Assert.Equal("", Input("password_Input"));
     }
 
     [Fact]
@@ -75,6 +77,9 @@ public class AuthTests
         Assert.Equal("Exisiting nickname.", Create("ann@mail.com", "secret1", "secret1", "b OB"));
         Assert.Contains("already in use", Create("bob@mail.com", "secret1", "secret1", "Ann"));
         Assert.True(Play.Open("create_Canvas"));
+        Play.Deny("users");
+        Create("ann@mail.com", "secret1", "secret1", "Ann");
+        Assert.False(Play.Open("img_buffering"));
     }
 
     [Fact]

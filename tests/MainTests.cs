@@ -134,6 +134,8 @@ public class MainTests
         Assert.Contains(3, Play.Me.SkinList);
         Assert.Equal(500L, Play.Value("users/" + Uid + "/Gold"));
         Assert.Equal(true, Play.Value("PostBox/Bob/-m1/r"));
+        Play.Do("click uMailPrefab(Clone) 0");
+        Assert.Equal(("Recieved", 500), (Play.Text("uMailGoldText"), Play.Me.Gold));
         Play.Do("call MainGui.OnDeleteMail");
         Assert.Null(Play.Value("PostBox/Bob/-m1"));
         Assert.Equal("0/1", Play.Text("uMailCountText"));
@@ -205,6 +207,20 @@ public class MainTests
         Assert.Equal("MultiPlay", Play.Scene);
         Assert.Equal("Ann", GameManager.Instance.Opponent.UserName);
         Assert.False(GameManager.Instance.IsHost);
+    }
+
+    [Fact]
+    public void AFailedSearchOrJoinGivesTheMenuBack()
+    {
+        Play.SignedIn();
+        Play.Deny("waitings");
+        Play.Do("call MainGui.OnMultiPlay");
+        Assert.True(!Play.Open("uFindingMatch") && Get<Button>("uMultiPlayBtn").interactable);
+        Play.SignedIn();
+        Play.Write("waitings/-w1/host", Json(Ann(50)));
+        Play.Deny("playings");
+        Play.Do("call MainGui.OnMultiPlay", "wait 5");
+        Assert.True(!Play.Open("uFindingMatch") && Get<Button>("uMultiPlayBtn").interactable);
     }
 
     [Fact]

@@ -37,6 +37,9 @@ public static class Play
 
     public static DatabaseReference Db(string path) => FirebaseDatabase.DefaultInstance.RootReference.Child(path);
 
+    // The database denies every read and write at the path and below, as a security rule can.
+    public static void Deny(string path) => FirebaseDatabase.DefaultInstance.Denied.Add(path);
+
     public static object Value(string path) => Db(path).GetValueAsync().Result.Value;
 
     // Writes on the main thread, as the game's own writes are made.

@@ -111,6 +111,9 @@ public class ShopTests
         Assert.Equal("Robin", GameManager.Instance.UserName);
         Assert.Null(Play.Value("Leader/Bob"));
         Assert.Equal(0L, Play.Value("Leader/Robin"));
+        Play.Deny("users");
+        Play.Do("call ShopGui.OnTryChangeUserName", "set uNewUserName.text Robyn", "call ShopGui.OnChangeUserName");
+        Assert.False(Play.Open("img_buffering"));
     }
 
     [Fact]

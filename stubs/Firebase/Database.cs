@@ -39,6 +39,16 @@ namespace Firebase.Database
             return "-" + pushCount.ToString("D12");
         }
 
+        // Paths whose reads and writes, there and below, fault as a security rule's denial does; set
+        // by tests, none by default.
+        public readonly HashSet<string> Denied = new HashSet<string>();
+
+        internal Exception Denial(string[] path)
+        {
+            string joined = string.Join("/", path);
+            return Denied.Any(d => joined == d || joined.StartsWith(d + "/")) ? new FirebaseException("Permission denied") : null;
+        }
+
         internal object Get(string[] path)
         {
             return GetAt(root, path);

@@ -1,4 +1,5 @@
-// Stand-in for the Firebase Realtime Database's queries and references. Every task returned is already complete;
+// Stand-in for the Firebase Realtime Database's queries and references. Every task returned is already complete
+// (faulted where the path is denied);
 // child events belong to the path, whichever query or reference object they are added through.
 using System.Text.Json;
 
@@ -72,6 +73,8 @@ namespace Firebase.Database
         // A plain reference gives its node; a query gives the matching children in query order (null when none).
         public Task<DataSnapshot> GetValueAsync()
         {
+            if (db.Denial(path) is Exception denied)
+                return Task.FromException<DataSnapshot>(denied);
             object node = db.Get(path);
             if (!isQuery)
                 return Task.FromResult(new DataSnapshot(LastKey, node));
@@ -158,12 +161,16 @@ namespace Firebase.Database
 
         public Task SetValueAsync(object value)
         {
+            if (db.Denial(path) is Exception denied)
+                return Task.FromException(denied);
             db.Write(path, FirebaseDatabase.Normalize(value));
             return Task.CompletedTask;
         }
 
         public Task SetRawJsonValueAsync(string json)
         {
+            if (db.Denial(path) is Exception denied)
+                return Task.FromException(denied);
             using var doc = JsonDocument.Parse(json);
             db.Write(path, FirebaseDatabase.Normalize(FirebaseDatabase.FromJson(doc.RootElement)));
             return Task.CompletedTask;
@@ -171,6 +178,8 @@ namespace Firebase.Database
 
         public Task RemoveValueAsync()
         {
+            if (db.Denial(path) is Exception denied)
+                return Task.FromException(denied);
             db.Write(path, null);
             return Task.CompletedTask;
         }
