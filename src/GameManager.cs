@@ -299,7 +299,7 @@ public class GameManager : MonoBehaviour {
 			if(task.IsCompleted && !task.IsFaulted && !task.IsCanceled) {
 				me.UserName = newName;
 				me.CompareName = newName.Replace (" ", string.Empty).ToLower ();
-				me.Gold -= 10000;
+				me.Gold -= GameConsts.ChangeUserNameCost;
 				UpdateUser(me,task2 => {
 					if(task2.IsCompleted && !task2.IsFaulted && !task2.IsCanceled) {
 						UserProfile up = new UserProfile();
@@ -314,7 +314,7 @@ public class GameManager : MonoBehaviour {
 	}
 
 	public void RemoveBanner(Action<Task> action) {
-		me.Gold -=  100000;
+		me.Gold -= GameConsts.RemoveAdsCost;
 		me.RemoveAds = true;
 		UpdateUser (me,action);
 	}
@@ -350,7 +350,7 @@ public class GameManager : MonoBehaviour {
 					string hostKey = (task.Result.GetRawJsonValue ().Split (':')) [0];
 					playings.Child (hostKey.Substring (2, hostKey.Length - 3))
 						.Child ("host").RemoveValueAsync ();
-					me.LP -= 30;
+					me.LP += GameConsts.PenaltyLP;
 					me.Lose++;
 					UpdateUser (me, task2 => {
 					});
@@ -363,7 +363,7 @@ public class GameManager : MonoBehaviour {
 					string hostKey = (task.Result.GetRawJsonValue ().Split (':')) [0];
 					playings.Child (hostKey.Substring (2, hostKey.Length - 3))
 						.Child ("visitor").RemoveValueAsync ();
-					me.LP -= 30;
+					me.LP += GameConsts.PenaltyLP;
 					me.Lose++;
 					UpdateUser (me, task2 => {
 					});

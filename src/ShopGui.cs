@@ -365,7 +365,7 @@ public class ShopGui : MonoBehaviour
     public void OnTryChangeUserName()
     {
         // A rename needs at least 10000 gold; below that the dialog never opens.
-        if (GameManager.Instance.Me.Gold < 10000)
+        if (GameManager.Instance.Me.Gold < GameConsts.ChangeUserNameCost)
             return;
 
         uChangeNameCanvas.SetActive(true);
@@ -449,7 +449,7 @@ public class ShopGui : MonoBehaviour
     {
         // Removing banners needs at least 100000 gold, and AdManager hides the banner only after
         // GameManager's write succeeds.
-        if (GameManager.Instance.Me.Gold < 100000)
+        if (GameManager.Instance.Me.Gold < GameConsts.RemoveAdsCost)
             return;
 
         img_buffering.SetActive(true);
