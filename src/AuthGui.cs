@@ -94,9 +94,9 @@ public class AuthGui : MonoBehaviour
         {
             CheckMaintenance();
 
-            email_Input.text = ObscuredPrefs.GetString("Remember_ID", string.Empty);
-            password_Input.text = ObscuredPrefs.GetString("Remember_Password", string.Empty);
-            rememberMe_toggle.isOn = ObscuredPrefs.GetBool("RememberMe", false);
+            email_Input.text = ObscuredPrefs.GetString(Strings.PrefsKey_Remember_ID, string.Empty);
+            password_Input.text = ObscuredPrefs.GetString(Strings.PrefsKey_Remember_Password, string.Empty);
+            rememberMe_toggle.isOn = ObscuredPrefs.GetBool(Strings.PrefsKey_RememberMe, false);
 
             rememberMe_Text.text = Strings.RememberMe.value;
 
@@ -169,7 +169,7 @@ public class AuthGui : MonoBehaviour
     //Setting for RememberMe
     public void OnRememberMe()
     {
-        ObscuredPrefs.SetBool("RememberMe", rememberMe_toggle.isOn);
+        ObscuredPrefs.SetBool(Strings.PrefsKey_RememberMe, rememberMe_toggle.isOn);
     }
     #endregion
 
@@ -183,10 +183,10 @@ public class AuthGui : MonoBehaviour
             {
                 if (rememberMe_toggle.isOn)
                 {
-                    ObscuredPrefs.SetString("Remember_ID", email_Input.text);
-                    ObscuredPrefs.SetString("Remember_Password", password_Input.text);
+                    ObscuredPrefs.SetString(Strings.PrefsKey_Remember_ID, email_Input.text);
+                    ObscuredPrefs.SetString(Strings.PrefsKey_Remember_Password, password_Input.text);
                 }
-                else ObscuredPrefs.SetString("Remember_Password", string.Empty);
+                else ObscuredPrefs.SetString(Strings.PrefsKey_Remember_Password, string.Empty);
 
                 GameManager.Instance.InitializeMyUser();
             }
@@ -355,6 +355,6 @@ public class AuthGui : MonoBehaviour
 
     public void GoToStore()
     {
-        Application.OpenURL("https://play.google.com/store/apps/details?id=com.example.game");
+        Application.OpenURL(Strings.PlayStoreURL);
     }
 }

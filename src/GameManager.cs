@@ -67,7 +67,7 @@ public class GameManager : MonoBehaviour {
 		waitings = reference.Child ("waitings");
 		playings = reference.Child ("playings");
 
-		language = (SystemLanguage)ObscuredPrefs.GetInt ("Language",
+		language = (SystemLanguage)ObscuredPrefs.GetInt (Strings.PrefsKey_Language,
             Strings.Languages.Contains(Application.systemLanguage) ? (int)Application.systemLanguage : (int)Strings.DefaultLanguage);
     }
 
@@ -144,7 +144,7 @@ public class GameManager : MonoBehaviour {
     public void SetLanguage(SystemLanguage language)
     {
         this.language = language;
-        ObscuredPrefs.SetInt("Language", (int)language);
+        ObscuredPrefs.SetInt(Strings.PrefsKey_Language, (int)language);
     }
 
     public void CheckAppVersion(Action<Task<DataSnapshot>> action)

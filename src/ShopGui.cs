@@ -104,10 +104,10 @@ public class ShopGui : MonoBehaviour
     {
         // The flag defaults to true, so only the first visit sees the tutorial; it is cleared at
         // once, so leaving mid-tutorial does not bring it back.
-        if (ObscuredPrefs.GetBool("Tutorial", true))
+        if (ObscuredPrefs.GetBool(Strings.PrefsKey_Tutorial, true))
         {
             uTutorialCanvas.SetActive(true);
-            ObscuredPrefs.SetBool("Tutorial", false);
+            ObscuredPrefs.SetBool(Strings.PrefsKey_Tutorial, false);
             uInventoryCanvas.SetActive(false);
         }
         else
