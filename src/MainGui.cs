@@ -307,7 +307,7 @@ public class MainGui : MonoBehaviour
 
                 //메일 개수
                 List<KeyValuePair<string, object>> pList = ((Dictionary<string, object>)task.Result.Value).ToList();
-                int readCount = 0;
+                int unreadCount = 0;
 
                 //기존 초기화.
                 for (int i = 0; i < uMailContent.childCount; ++i)
@@ -339,15 +339,14 @@ public class MainGui : MonoBehaviour
                     else
                     {
                         mailTemp.GetChild(0).GetComponent<Image>().sprite = mailClose;
-                        ++readCount;
+                        ++unreadCount;
                     }
                     //From.
                     mailTemp.GetChild(1).GetComponent<Text>().text = "From. " + mailInfo.n;
                     //메시지
                     mailTemp.GetChild(2).GetComponent<Text>().text = mailInfo.m;
 
-                    int idx = i;
-                    string key = pList[idx].Key;
+                    string key = pList[i].Key;
                     //버튼 할당.
                     mailTemp.GetComponent<Button>().onClick.AddListener(() =>
                     {//열린 Key값 기록.
@@ -446,7 +445,7 @@ public class MainGui : MonoBehaviour
 
                 }
 
-                uMailCountText.text = readCount.ToString() + "/" + pList.Count.ToString();
+                uMailCountText.text = unreadCount.ToString() + "/" + pList.Count.ToString();
 
                 uPostBoxCanvas.SetActive(true);
                 img_buffering.SetActive(false);
